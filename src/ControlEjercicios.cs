@@ -31,7 +31,7 @@ public class ControlEjercicios : MonoBehaviour
     {
 
         ejercicios = EstadoJuego.estadoJuego.getUsuario().getListaJuegos();
-        juegoActual = 0;
+        juegoActual = -1;
     }
 
     public void ResultadosEntreEjercicios()

@@ -419,7 +419,7 @@ public class Grafomotricidad : MonoBehaviour {
         } else {
             loading.SetActive(true);
             siguiente.gameObject.SetActive(false);
-            ControlEjercicios.controlEjercicios.ResultadosEntreEjercicios();
+            GetComponent<CambioEscena>().IrAResultado();
 
         }
 
