@@ -47,6 +47,8 @@ public class EstadoJuego : MonoBehaviour
     public int height;
     public int escena;
     public int leng;
+    // Base address of the remote server that connectBBDD posts to.
+    public string servidor = "http://203.0.113.10:8080/";
 
     private void Awake()
     {
@@ -166,7 +168,7 @@ public class EstadoJuego : MonoBehaviour
 	*/
     public IEnumerator connectBBDD(string php, ArrayList variables, ArrayList datos, System.Action<bool> callback)
     {
-        string url = "http://203.0.113.10:8080/" + php + ".php";
+        string url = servidor + php + ".php";
 
         WWWForm form = new WWWForm();
         for (int i = 0; i < variables.Count; i++)
