@@ -23,6 +23,7 @@ public class GeneralSharing : MonoBehaviour
     public void OnShareTextWithImage()
     {
         Debug.Log("Media Share");
+        StartCoroutine(SaveAndShare());
     }
 
 }

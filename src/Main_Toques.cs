@@ -32,6 +32,7 @@ public class Main_Toques : MonoBehaviour
     float offsetX;
     float offsetY;
     List<float> taps = new List<float>();
+    private bool fin;
 
     // Start is called before the first frame update
     void Start()
@@ -110,10 +111,9 @@ public class Main_Toques : MonoBehaviour
                     }
                 }
             }
-            else
+            else if (!fin)
             {
-                // This branch runs on every frame after time runs out, so the writes below repeat
-                // each frame.
+                // Runs once, on the first frame after time runs out.
                 botonRepetir.gameObject.SetActive(true);
                 botonSiguiente.gameObject.SetActive(true);
                 botonHome.gameObject.SetActive(true);
@@ -125,11 +125,9 @@ public class Main_Toques : MonoBehaviour
                 GameObject.Find("Datos").GetComponent<DatosQueGuardar>().numToques = taps.Count;
                 for (int i = 0; i < taps.Count; i++)
                 {
-                    // Appends every frame, so the shared list grows by taps.Count per frame while
-                    // this branch keeps running.
                     GameObject.Find("Datos").GetComponent<DatosQueGuardar>().tiempoToques.Add(taps[i]);
                 }
-
+                fin = true;
             }
         }
     }
