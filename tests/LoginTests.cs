@@ -1,0 +1,40 @@
+using System.Globalization;
+using System.IO;
+using UnityEngine;
+using UnityEngine.UI;
+using Xunit;
+
+public class LoginTests
+{
+    Slogin Login()
+    {
+        Scene.State();
+        Slogin slogin = Scene.Add<Slogin>("Slogin");
+        slogin.tTextos = Scene.Texts(6);
+        slogin.sizes = Scene.Object("Sizes");
+        return slogin;
+    }
+
+    [Fact]
+    public void StartShowsTheSystemLanguageAndTheButtonsSwitchAndStoreIt()
+    {
+        Scene.New();
+        CultureInfo.CurrentUICulture = new CultureInfo("es-ES");
+        Slogin slogin = Login();
+        Scene.Frames(1);
+        Assert.Equal("Valoración de la mano", slogin.tTextos[0].text);
+        Assert.Equal("Salir", slogin.tTextos[4].text);
+
+        slogin.Ingles();
+        Assert.Equal("Hand Assessment", slogin.tTextos[0].text);
+        Assert.Equal("Quit", slogin.tTextos[4].text);
+        Assert.Equal(0, EstadoJuego.estadoJuego.acceso.readLenguage());
+        slogin.Castellano();
+        Assert.Equal(1, EstadoJuego.estadoJuego.acceso.readLenguage());
+
+        Application.Quit();
+        Assert.False(Host.Frame(0.1f));
+        Assert.True(File.Exists(Application.persistentDataPath + "/valoracionManos.db"));
+        Assert.Empty(Host.errors);
+    }
+}
