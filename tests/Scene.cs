@@ -88,6 +88,13 @@ public static class Scene
         return new Touch { fingerId = id, position = new Vector2(x, y), phase = phase };
     }
 
+    /// <summary>A click on the button, as the host's event system would give it.</summary>
+    public static void Click(Button button)
+    {
+        Assert.True(button.interactable && button.gameObject.activeInHierarchy, button.name + " can't be clicked");
+        button.onClick.Invoke();
+    }
+
     public static DatosQueGuardar Datos()
     {
         return GameObject.Find("Datos").GetComponent<DatosQueGuardar>();
