@@ -280,6 +280,7 @@ public class BotonesEnLosDedos : MonoBehaviour
             dedoActual = b;
             if (botonesDedosActv[dedoActual] == 1)
             {
+                botonesDedosActv[dedoActual] = 0;
                 checkDedos[dedoActual].SetActive(false);
                 // Placeholder, replaced by the entry whose queDedo equals dedoActual.
                 Dedo d = new Dedo(0,0);
