@@ -1,4 +1,3 @@
-using System.Reflection;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
@@ -10,10 +9,7 @@ public class CoordinationTests
         Scene.New();
         Scene.State();
         Scene.Add<DatosQueGuardar>("Datos");
-        TestPurdue purdue = Scene.Add<TestPurdue>("TestPurdue");
-        foreach (var f in typeof(TestPurdue).GetFields(BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance))
-            if (f.FieldType == typeof(Text)) f.SetValue(purdue, Scene.Add<Text>(f.Name));
-            else if (f.FieldType == typeof(GameObject)) { var go = Scene.Object(f.Name); go.SetActive(false); f.SetValue(purdue, go); }
+        TestPurdue purdue = Scene.Wire(Scene.Add<TestPurdue>("TestPurdue"));
         purdue.tTextos = Scene.Texts(2);
         for (int i = 0; i < 32; i++)
         {

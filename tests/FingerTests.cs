@@ -24,12 +24,7 @@ public class FingerTests
         Scene.New();
         Scene.State();
         DatosQueGuardar datos = Scene.Add<DatosQueGuardar>("Datos");
-        BotonesEnLosDedos b = Scene.Add<BotonesEnLosDedos>("Main Camera");
-        foreach (var f in typeof(BotonesEnLosDedos).GetFields())
-            if (f.FieldType == typeof(Text)) f.SetValue(b, Scene.Add<Text>(f.Name));
-            else if (f.FieldType == typeof(GameObject)) { var go = Scene.Object(f.Name); go.SetActive(false); f.SetValue(b, go); }
-        b.canvasTr = (RectTransform)Scene.Object("Canvas").transform;
-        b.canvasTr.sizeDelta = new Vector2(1920, 1080);
+        BotonesEnLosDedos b = Scene.Wire(Scene.Add<BotonesEnLosDedos>("Main Camera"));
         b.tTextos = Scene.Texts(4);
         Scene.Add<Text>("Label", b.botonSiguiente);
         Scene.Add<Text>("Label", b.botonSiguiente2);

@@ -3,6 +3,7 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Reflection;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;
@@ -86,6 +87,30 @@ public static class Scene
     public static Touch Finger(float x, float y, TouchPhase phase = TouchPhase.Began, int id = 0)
     {
         return new Touch { fingerId = id, position = new Vector2(x, y), phase = phase };
+    }
+
+    /// <summary>The scene's links for the script's Text, GameObject and RectTransform fields: a new Text,
+    /// a new hidden object, a 1920x1080 canvas.</summary>
+    public static T Wire<T>(T c) where T : Component
+    {
+        foreach (FieldInfo f in typeof(T).GetFields(BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance))
+        {
+            if (f.FieldType == typeof(Text))
+                f.SetValue(c, Add<Text>(f.Name));
+            else if (f.FieldType == typeof(GameObject))
+            {
+                GameObject go = Object(f.Name);
+                go.SetActive(false);
+                f.SetValue(c, go);
+            }
+            else if (f.FieldType == typeof(RectTransform))
+            {
+                RectTransform rt = (RectTransform)Object(f.Name).transform;
+                rt.sizeDelta = new Vector2(1920, 1080);
+                f.SetValue(c, rt);
+            }
+        }
+        return c;
     }
 
     /// <summary>A click on the button, as the host's event system would give it.</summary>

@@ -4,16 +4,6 @@ using Xunit;
 
 public class TappingTests
 {
-    // The scene's inspector links: a Text or a (hidden) object for each field, a 1920x1080 canvas.
-    static T Wire<T>(T c) where T : Component
-    {
-        foreach (var f in typeof(T).GetFields())
-            if (f.FieldType == typeof(Text)) f.SetValue(c, Scene.Add<Text>(f.Name));
-            else if (f.FieldType == typeof(GameObject)) { var go = Scene.Object(f.Name); go.SetActive(false); f.SetValue(c, go); }
-            else if (f.FieldType == typeof(RectTransform)) { var rt = (RectTransform)Scene.Object(f.Name).transform; rt.sizeDelta = new Vector2(1920, 1080); f.SetValue(c, rt); }
-        return c;
-    }
-
     static void Tap(params Touch[] fingers)
     {
         Host.Touches(fingers);
@@ -30,10 +20,10 @@ public class TappingTests
         Scene.New();
         Scene.State();
         DatosQueGuardar datos = Scene.Add<DatosQueGuardar>("Datos");
-        Toques toques = Wire(Scene.Add<Toques>("Toques"));
+        Toques toques = Scene.Wire(Scene.Add<Toques>("Toques"));
         toques.tTextos = Scene.Texts(3);
-        Timer timer = Wire(Scene.Add<Timer>("Timer"));
-        ContadorToques contador = Wire(Scene.Add<ContadorToques>("Contador"));
+        Timer timer = Scene.Wire(Scene.Add<Timer>("Timer"));
+        ContadorToques contador = Scene.Wire(Scene.Add<ContadorToques>("Contador"));
         Button marca = Scene.Add<Button>("Marca");
         Image imagen = marca.gameObject.AddComponent<Image>();
         CambioColorToques cambio = marca.gameObject.AddComponent<CambioColorToques>();
@@ -84,7 +74,7 @@ public class TappingTests
     {
         Scene.New();
         DatosQueGuardar datos = Scene.Add<DatosQueGuardar>("Datos");
-        Main_Toques toques = Wire(Scene.Add<Main_Toques>("Main_Toques"));
+        Main_Toques toques = Scene.Wire(Scene.Add<Main_Toques>("Main_Toques"));
         Scene.Frames(33);
         for (int i = 0; i < 3; i++)
             Tap(Scene.Finger(960, 540));
