@@ -1,6 +1,8 @@
+using System;
 using System.Globalization;
 using System.IO;
 using UnityEngine;
+using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 using Xunit;
 
@@ -12,6 +14,7 @@ public class LoginTests
         Slogin slogin = Scene.Add<Slogin>("Slogin");
         slogin.tTextos = Scene.Texts(6);
         slogin.sizes = Scene.Object("Sizes");
+        slogin.sizes.SetActive(false);
         return slogin;
     }
 
@@ -32,9 +35,36 @@ public class LoginTests
         slogin.Castellano();
         Assert.Equal(1, EstadoJuego.estadoJuego.acceso.readLenguage());
 
+        slogin.toggleSizes();
+        Assert.True(slogin.sizes.activeSelf);
+        StringWriter printed = new StringWriter();
+        TextWriter console = Console.Out;
+        Console.SetOut(printed);
+        slogin.Logo();
+        Console.SetOut(console);
+        Assert.Equal("OpenURL http://www.grupo-rehab.example\n", printed.ToString());
+        slogin.bSbuscarUsuario();
+        Scene.Frames(1);
+        Assert.Equal("S2buscarUsuario", SceneManager.GetActiveScene().name);
+        Assert.True(slogin == null);
+
         Application.Quit();
         Assert.False(Host.Frame(0.1f));
         Assert.True(File.Exists(Application.persistentDataPath + "/valoracionManos.db"));
         Assert.Empty(Host.errors);
+    }
+
+    [Fact]
+    public void ARestartRestoresTheStoredLanguage()
+    {
+        Scene.New();
+        Scene.State().setLenguage(1);
+        Application.Quit();
+        Host.Frame(0.1f);
+        Host.Reset();
+
+        EstadoJuego estado = Scene.State(-1);
+        Assert.Equal(1, estado.leng);
+        Assert.StartsWith("Pacientes;", estado.sLogin);
     }
 }

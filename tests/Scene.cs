@@ -36,7 +36,8 @@ public static class Scene
         Host.SetDisplay(1920, 1080);
     }
 
-    /// <summary>EstadoJuego with the languages file, as the login scene holds it, in that language.</summary>
+    /// <summary>EstadoJuego with the languages file, as the login scene holds it, in that language (-1: the
+    /// stored one).</summary>
     public static EstadoJuego State(int language = 0)
     {
         GameObject go = new GameObject("EstadoJuego");
@@ -44,7 +45,8 @@ public static class Scene
         EstadoJuego estado = go.AddComponent<EstadoJuego>();
         estado.dictionary = new TextAsset(File.ReadAllText(Application.dataPath + "/Idiomas.xml"));
         go.SetActive(true);
-        estado.setLenguage(language);
+        if (language >= 0)
+            estado.setLenguage(language);
         return estado;
     }
 
