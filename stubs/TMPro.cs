@@ -9,14 +9,12 @@ namespace TMPro
 {
     public enum TextAlignmentOptions
     {
-        Left = 513,
-        Center = 514
+        Left = 513
     }
 
     public enum FontStyles
     {
-        Normal = 0,
-        Bold = 1
+        Normal = 0
     }
 
     public struct TMP_LinkInfo

@@ -112,11 +112,6 @@ namespace UnityEngine
         public float startWidth, endWidth;
         Vector3[] positions = new Vector3[2];
 
-        public int positionCount
-        {
-            get { return positions.Length; }
-        }
-
         public void SetPosition(int index, Vector3 position)
         {
             positions[index] = position;
