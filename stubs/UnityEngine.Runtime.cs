@@ -192,14 +192,22 @@ namespace UnityEngine
     // Kept in a file in persistentDataPath; a missing key reads 0.
     public static class PlayerPrefs
     {
+        static Dictionary<string, string> prefs;
+        static string loadedFrom;
+
+        // Read once for each data folder; the scripts ask for the dpi in their loops.
         static Dictionary<string, string> Read()
         {
-            Dictionary<string, string> prefs = new Dictionary<string, string>();
             string path = Application.persistentDataPath + "/PlayerPrefs.txt";
-            if (File.Exists(path))
+            if (path != loadedFrom)
             {
-                foreach (string line in File.ReadAllLines(path))
-                    prefs[line.Substring(0, line.IndexOf('='))] = line.Substring(line.IndexOf('=') + 1);
+                prefs = new Dictionary<string, string>();
+                loadedFrom = path;
+                if (File.Exists(path))
+                {
+                    foreach (string line in File.ReadAllLines(path))
+                        prefs[line.Substring(0, line.IndexOf('='))] = line.Substring(line.IndexOf('=') + 1);
+                }
             }
             return prefs;
         }
@@ -212,12 +220,11 @@ namespace UnityEngine
 
         public static void SetFloat(string key, float value)
         {
-            Dictionary<string, string> prefs = Read();
-            prefs[key] = value.ToString("R", CultureInfo.InvariantCulture);
+            Read()[key] = value.ToString("R", CultureInfo.InvariantCulture);
             List<string> lines = new List<string>();
             foreach (KeyValuePair<string, string> p in prefs)
                 lines.Add(p.Key + "=" + p.Value);
-            File.WriteAllLines(Application.persistentDataPath + "/PlayerPrefs.txt", lines);
+            File.WriteAllLines(loadedFrom, lines);
         }
     }
 
