@@ -67,6 +67,11 @@ public class SBuscarUsuario : MonoBehaviour {
         UnityEngine.SceneManagement.SceneManager.LoadScene("S2crearUsuario");
 
     }
+    public void bSeditarUsuario()
+    {
+        UnityEngine.SceneManagement.SceneManager.LoadScene("S2editarUsuario");
+
+    }
     public void bSiguiente()
     {
         UnityEngine.SceneManagement.SceneManager.LoadScene("S3seleccionarJuegos");

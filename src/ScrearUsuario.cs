@@ -125,11 +125,9 @@ public class ScrearUsuario : MonoBehaviour
     {
         if (!testActivo)
         {
-            // Single quotes are doubled before the values reach the database query text, e.g.
-            // O'Neil becomes O''Neil.
-            nombreUsuario =  campoNombre.text.Replace("'", "''");
-            observaciones = campoObervaciones.text.Replace("'", "''");
-            patologia = campoPatologia.text.Replace("'", "''");
+            nombreUsuario =  campoNombre.text;
+            observaciones = campoObervaciones.text;
+            patologia = campoPatologia.text;
 
             if (fechaMal) //Si la combinación dia-mes es inválida, salta la pantalla de error.
             {

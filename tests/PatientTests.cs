@@ -105,7 +105,7 @@ public class PatientTests
     // The form of S2crearUsuario and S2editarUsuario, built when that scene loads.
     static ScrearUsuario form;
 
-    static void Load(string scene)
+    static void Form(string scene)
     {
         Scene.builders[scene] = () =>
         {
@@ -127,6 +127,11 @@ public class PatientTests
             form.faltanCampos.SetActive(false);
             form.nombreRepetido.SetActive(false);
         };
+    }
+
+    static void Load(string scene)
+    {
+        Form(scene);
         SceneManager.LoadScene(scene);
         Scene.Frames(2);
     }
@@ -171,10 +176,10 @@ public class PatientTests
         form.bSiguiente();
         Assert.True(form.nombreRepetido.activeSelf);
 
-        form.campoNombre.text = "Ana Sanz";
+        form.campoNombre.text = "Ana D'Souza";
         form.campoPatologia.text = "Artritis";
         form.bSiguiente();
-        Usuario ana = Db.listarUsuarios().Cast<Usuario>().Single(u => u.nombre == "Ana Sanz");
+        Usuario ana = Db.listarUsuarios().Cast<Usuario>().Single(u => u.nombre == "Ana D'Souza");
         Assert.Equal("30/4/1985", ana.fechaNacimiento);
         Assert.Equal(2, ana.sexo);
         Assert.Equal("Artritis", ana.patologia);
@@ -187,8 +192,14 @@ public class PatientTests
         Scene.New();
         Scene.State();
         Usuario ana = Stored("Ana Sanz", 2, "Artritis", "5/3/1990");
-        EstadoJuego.estadoJuego.setUsuario(ana);
-        Load("S2editarUsuario");
+        Stored("Bea Ortiz");
+        SBuscarUsuario list = List();
+        list.butEditar.onClick.AddListener(list.bSeditarUsuario);
+        Scene.Frames(2);
+        Press(list, "Ana Sanz");
+        Form("S2editarUsuario");
+        Scene.Click(list.butEditar);
+        Scene.Frames(2);
         form.Dropdowns(); // as the changes made by UpdateFields would call it
         Assert.Equal("Edit patient", form.editText[0].text);
         Assert.Equal("Ana Sanz", form.campoNombre.text);
