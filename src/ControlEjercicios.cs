@@ -88,6 +88,7 @@ public class ControlEjercicios : MonoBehaviour
     {
         // Clears the repetition counts before reloading the same exercise.
         GameObject.Find("Datos").GetComponent<DatosQueGuardar>().repetitions = new int [5];
+        EstadoJuego.estadoJuego.escena = 0;
         SceneManager.LoadScene("S4inicio_" + ejercicios[juegoActual].idEjercicio);
     }
 

@@ -637,6 +637,8 @@ public class sResultadosEntreEjercicios : MonoBehaviour
         {
             Destroy(VariablesPanel.transform.GetChild(i).gameObject);
         }
+        GameObject.Find("Datos").GetComponent<DatosQueGuardar>().LastTask = null;
+        LastRepParent.SetActive(false);
         SetPanel(false, idEjercicio);
         chart.SetActive(true);
     }
@@ -651,6 +653,8 @@ public class sResultadosEntreEjercicios : MonoBehaviour
         }
         // SaveGame is called before SetPanel, which rereads the stored attempts for the averages.
         GameObject.Find("ControlEjercicios").GetComponent<ControlEjercicios>().SaveGame();
+        GameObject.Find("Datos").GetComponent<DatosQueGuardar>().LastTask = null;
+        LastRepParent.SetActive(false);
         SetPanel(false, idEjercicio);
         chart.SetActive(true);
     }

@@ -158,9 +158,15 @@ public class DrawingTests
         Assert.Equal(1, datos.repetitions[3]);
         Assert.True(datos.errorGrafo[3] > 0);
 
-        // Next without saving: the next exercise loads and no result is stored.
-        Build();
+        // Repeat: the exercise's scene, whose button opens the drawing again at the M.
+        ControlEjercicios.controlEjercicios.RepetirEjercicio();
+        Scene.Frames(1);
+        SceneManager.LoadScene("GrafoTest");
+        Scene.Frames(1);
         Host.Run(1.1f, 0.1f);
+        Assert.True(imagen[0].activeSelf);
+
+        // Next without saving: the next exercise loads and no result is stored.
         Host.Key(KeyCode.Escape);
         Scene.Frames(1);
         Press(575, 240);

@@ -127,13 +127,13 @@ public class SessionTests
     public void TriesAreReviewedAcceptedOrDeclinedAndTheLastExerciseFinishesTheSession()
     {
         Usuario ana = Kept("Ana");
-        int s = Session(ana, "D", 0, 5);
+        int s = Session(ana, "D", 0, 2, 5);
         DatosQueGuardar datos = Scene.Datos();
 
         // S4inicio_<id>: the exercise's titles and its Results button.
         Button results = null;
         Text[] titles = null;
-        foreach (int id in new[] { 0, 5 })
+        foreach (int id in new[] { 0, 2, 5 })
             Scene.builders["S4inicio_" + id] = () =>
             {
                 CambioTextosEjercicios t = Scene.Add<CambioTextosEjercicios>("Textos");
@@ -153,11 +153,12 @@ public class SessionTests
             GameObject canvas = Scene.Object("Canvas");
             r = Scene.Add<sResultadosEntreEjercicios>("Resultados", canvas);
             CambioEscena cambio = r.gameObject.AddComponent<CambioEscena>();
-            r.sceneButtons = new[] { "Inicio", "Empezar", "Siguiente" }.Select(n => Scene.Add<Button>(n, canvas)).ToArray();
+            r.sceneButtons = new[] { "Inicio", "Empezar", "Siguiente", "Saltar" }.Select(n => Scene.Add<Button>(n, canvas)).ToArray();
             r.t_text = new[] { Scene.Add<Text>("Label", r.sceneButtons[1].gameObject), Scene.Add<Text>("Label", r.sceneButtons[2].gameObject) };
             // Start/Repeat reaches the kept ControlEjercicios, which a scene reference could not point at.
             r.sceneButtons[1].onClick.AddListener(() => ControlEjercicios.controlEjercicios.RepetirEjercicio());
             r.sceneButtons[2].onClick.AddListener(cambio.SiguienteEjercicio_NoGuardar);
+            r.sceneButtons[3].onClick.AddListener(() => ControlEjercicios.controlEjercicios.SaltarEjercicio());
             r.title = Scene.Add<TextMeshProUGUI>("Titulo", canvas);
             r.headerText = new TMP_Text[4];
             r.headerRepText = new TMP_Text[3];
@@ -217,6 +218,26 @@ public class SessionTests
         Assert.Equal(new[] { 40f, 50f }, r.chartData.series[0].data.Select(d => d.value));
         Assert.Equal(2, E.acceso.selectEjercicio(s, 0).Count);
 
+        // Skip: the pinch's results open with no review and store nothing.
+        Assert.False(r.LastRepParent.activeSelf);
+        Scene.Click(r.sceneButtons[3]);
+        Scene.Frames(2);
+        Assert.False(r.LastRepParent.activeSelf);
+        Assert.Empty(E.acceso.selectEjercicio(s, 2));
+        Assert.Equal(2, E.acceso.selectEjercicio(s, 0).Count);
+
+        // A pinch try: each pair's minimum and maximum under their own headers.
+        Scene.Click(r.sceneButtons[1]);
+        Scene.Frames(2);
+        datos.minimos[3] = 1.2f;
+        datos.maximos[3] = 9.5f;
+        datos.repetitions[3] = 1;
+        Scene.Click(results);
+        Scene.Frames(2);
+        Scene.Click(accept);
+        Assert.Equal(new[] { "Mean min (cm)", "Mean max (cm)" }, new[] { r.headerText[1].text, r.headerText[2].text });
+        Assert.Equal(new[] { "1.2", "9.5", "1" }, Last(r.VariablesPanel).Skip(1));
+
         Scene.Click(r.sceneButtons[2]);
         Scene.Frames(2);
         Assert.Equal("S4inicio_5", SceneManager.GetActiveScene().name);
@@ -228,6 +249,7 @@ public class SessionTests
         Scene.Frames(2);
         Assert.Equal(new[] { "12", "32" }, Last(r.VariablesPanelRep).Take(2));
         Scene.Click(decline);
+        Assert.True(datos.LastTask == null && !r.LastRepParent.activeSelf);
         Assert.Empty(E.acceso.selectEjercicio(s, 5));
         Assert.Equal(new[] { "-", "-", "0" }, Last(r.VariablesPanel).Take(3));
         Assert.False(r.sceneButtons[2].interactable);
