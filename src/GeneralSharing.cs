@@ -16,7 +16,7 @@ public class GeneralSharing : MonoBehaviour
         yield return new WaitForEndOfFrame();
 
         int id = EstadoJuego.estadoJuego.getUsuario().getSesion();
-        EstadoJuego.estadoJuego.acceso.selectPath(id);
+        new NativeShare().AddFile(EstadoJuego.estadoJuego.acceso.selectPath(id)).SetSubject(resultados).SetText(descr).Share();
 
     }
 

@@ -306,7 +306,7 @@ public class SessionTests
     }
 
     [Fact]
-    public void SharingLooksUpTheCurrentSessionsCsvPathAtTheEndOfTheFrame()
+    public void SharingSharesTheCurrentSessionsCsvAtTheEndOfTheFrame()
     {
         Usuario leo = Kept("Leo");
         Session(leo, "I", 0);
@@ -314,13 +314,17 @@ public class SessionTests
         E.acceso.setPath("Leo.csv", s);
         GeneralSharing share = Scene.Add<GeneralSharing>("Share");
         Scene.Frames(1);
-        Func<string> lastQuery = () => Field<IDbCommand>("dbcmd").CommandText;
-        string lookup = "select pathCSV from Sesion where idSesion=" + s;
+        StringWriter printed = new StringWriter();
+        TextWriter console = Console.Out;
+        Console.SetOut(printed);
 
         share.OnShareTextWithImage();
-        Assert.NotEqual(lookup, lastQuery());
+        string before = printed.ToString();
         Scene.Frames(1);
-        Assert.Equal(lookup, lastQuery());
+        Console.SetOut(console);
+        Assert.DoesNotContain("Share ", before);
+        Assert.Equal(before + "Share Leo.csv | Resultados | En el archivo adjunto podrá encontrar la totalidad"
+            + " de las medidas extraidas por la valoración\n", printed.ToString());
         Assert.Empty(Host.errors);
     }
 }
