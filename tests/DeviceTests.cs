@@ -14,16 +14,6 @@ using Xunit;
 
 public class DeviceTests
 {
-    static string Printed(System.Action act)
-    {
-        StringWriter output = new StringWriter();
-        TextWriter console = System.Console.Out;
-        System.Console.SetOut(output);
-        try { act(); }
-        finally { System.Console.SetOut(console); }
-        return output.ToString();
-    }
-
     static string FreeAddress()
     {
         TcpListener l = new TcpListener(IPAddress.Loopback, 0);
@@ -39,7 +29,7 @@ public class DeviceTests
         EstadoJuego estado = Scene.State();
         estado.servidor = servidor;
         bool? answer = null;
-        log = Printed(() =>
+        log = Scene.Printed(() =>
         {
             estado.StartCoroutine(estado.connectBBDD("sesion", new ArrayList { "nombre", "dedos" },
                 new ArrayList { "Ana Ruiz", 5 }, ok => answer = ok));
@@ -148,7 +138,7 @@ public class DeviceTests
         text.text = "See <link=\"https://a.example\">ab</link> and <link=\"https://b.example\">cd</link>";
         text.rectTransform.sizeDelta = new Vector2(130, 20);
         text.transform.position = new Vector3(600, 400, 0);
-        string log = Printed(() =>
+        string log = Scene.Printed(() =>
         {
             foreach (float x in new[] { 650f, 590f, 620f })
             {

@@ -37,12 +37,7 @@ public class LoginTests
 
         slogin.toggleSizes();
         Assert.True(slogin.sizes.activeSelf);
-        StringWriter printed = new StringWriter();
-        TextWriter console = Console.Out;
-        Console.SetOut(printed);
-        slogin.Logo();
-        Console.SetOut(console);
-        Assert.Equal("OpenURL http://www.grupo-rehab.example\n", printed.ToString());
+        Assert.Equal("OpenURL http://www.grupo-rehab.example\n", Scene.Printed(slogin.Logo));
         slogin.bSbuscarUsuario();
         Scene.Frames(1);
         Assert.Equal("S2buscarUsuario", SceneManager.GetActiveScene().name);

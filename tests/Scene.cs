@@ -122,6 +122,17 @@ public static class Scene
         button.onClick.Invoke();
     }
 
+    /// <summary>What the action prints on the console.</summary>
+    public static string Printed(Action act)
+    {
+        StringWriter output = new StringWriter();
+        TextWriter console = Console.Out;
+        Console.SetOut(output);
+        try { act(); }
+        finally { Console.SetOut(console); }
+        return output.ToString();
+    }
+
     public static DatosQueGuardar Datos()
     {
         return GameObject.Find("Datos").GetComponent<DatosQueGuardar>();

@@ -314,17 +314,10 @@ public class SessionTests
         E.acceso.setPath("Leo.csv", s);
         GeneralSharing share = Scene.Add<GeneralSharing>("Share");
         Scene.Frames(1);
-        StringWriter printed = new StringWriter();
-        TextWriter console = Console.Out;
-        Console.SetOut(printed);
 
-        share.OnShareTextWithImage();
-        string before = printed.ToString();
-        Scene.Frames(1);
-        Console.SetOut(console);
-        Assert.DoesNotContain("Share ", before);
-        Assert.Equal(before + "Share Leo.csv | Resultados | En el archivo adjunto podrá encontrar la totalidad"
-            + " de las medidas extraidas por la valoración\n", printed.ToString());
+        Assert.DoesNotContain("Share ", Scene.Printed(share.OnShareTextWithImage));
+        Assert.Equal("Share Leo.csv | Resultados | En el archivo adjunto podrá encontrar la totalidad"
+            + " de las medidas extraidas por la valoración\n", Scene.Printed(() => Scene.Frames(1)));
         Assert.Empty(Host.errors);
     }
 }
