@@ -144,8 +144,8 @@ public class AccessBBDD
 				UnityEngine.Debug.Log("match");
 			else
 				UnityEngine.Debug.Log("no init Ajustes or no match");
-			// A missing or different version drops all four tables, so raising dbVersion discards
-			// every stored patient, session and result.
+			// A missing or different version drops all four tables and builds the file again, as on
+			// the first run, so raising dbVersion discards every stored patient, session and result.
 			if (!dbInitBool)
 			{
 				//borrar todas las tablas
@@ -157,10 +157,14 @@ public class AccessBBDD
 					dbcmd.CommandText = delete;
 					dbcmd.ExecuteNonQuery();
 				}
-				CreateAjustes();
+				dbconn.Close();
+				File.Delete(filepath);
+				AccessBBDD nueva = new AccessBBDD();
+				dbconn = nueva.dbconn;
+				error = nueva.error;
 			}
 		}
-		catch (Exception error) { UnityEngine.Debug.Log(error.Message); }
+		catch (Exception error) { this.error = true; UnityEngine.Debug.Log(error.Message); }
 	}
 
 	public void CreateAjustes()
@@ -579,6 +583,7 @@ public class AccessBBDD
 	public List<Ejercicio> selectEjercicio(int idSesion, int idEjercicio)
 	{
 		List<Ejercicio> tmp = new List<Ejercicio>();
+		System.Data.IDataReader reader = null;
 		try
 		{
 			//Creo la consulta
@@ -586,7 +591,7 @@ public class AccessBBDD
 			dbcmd = dbconn.CreateCommand();
 			dbcmd.CommandText = select;
 			dbcmd.ExecuteNonQuery();
-			System.Data.IDataReader reader = dbcmd.ExecuteReader();
+			reader = dbcmd.ExecuteReader();
 			while (reader.Read())
 			{
 				// A row whose results do not parse throws, so the returned list holds only the
@@ -598,12 +603,13 @@ public class AccessBBDD
 			reader = null;
 			return tmp;
 		}
-		catch (Exception error) { UnityEngine.Debug.Log(error.Message); return tmp; }
+		catch (Exception error) { UnityEngine.Debug.Log(error.Message); if (reader != null) reader.Close(); return tmp; }
 	}
 
 	public List<Ejercicio> selectEjercicio(int idSesion)
 	{
 		List<Ejercicio> tmp = new List<Ejercicio>();
+		System.Data.IDataReader reader = null;
 		try
 		{
 			//Creo la consulta
@@ -611,7 +617,7 @@ public class AccessBBDD
 			dbcmd = dbconn.CreateCommand();
 			dbcmd.CommandText = select;
 			dbcmd.ExecuteNonQuery();
-			System.Data.IDataReader reader = dbcmd.ExecuteReader();
+			reader = dbcmd.ExecuteReader();
 			while (reader.Read())
 			{
 				Ejercicio aux = new Ejercicio(reader.GetInt32(0), reader.GetInt32(1), reader.GetString(2));
@@ -621,7 +627,7 @@ public class AccessBBDD
 			reader = null;
 			return tmp;
 		}
-		catch (Exception error) { UnityEngine.Debug.Log(error.Message); return tmp; }
+		catch (Exception error) { UnityEngine.Debug.Log(error.Message); if (reader != null) reader.Close(); return tmp; }
 	}
 
 	public void close()
@@ -663,6 +669,7 @@ public class AccessBBDD
 			dbcmd = dbconn.CreateCommand();
 			dbcmd.CommandText = query;
 			System.Data.IDataReader reader = dbcmd.ExecuteReader();
+			reader.Close();
 		}
 		catch (Exception error)
 		{

@@ -1,6 +1,8 @@
 using System;
+using System.Data;
 using System.Globalization;
 using System.IO;
+using System.Reflection;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;
@@ -61,5 +63,24 @@ public class LoginTests
         EstadoJuego estado = Scene.State(-1);
         Assert.Equal(1, estado.leng);
         Assert.StartsWith("Pacientes;", estado.sLogin);
+    }
+
+    [Fact]
+    public void ADatabaseOfAnotherVersionIsBuiltAgainOnTheNextStart()
+    {
+        Scene.New();
+        EstadoJuego estado = Scene.State(1);
+        Scene.Patient("Ana");
+        IDbCommand cmd = ((IDbConnection)typeof(AccessBBDD).GetField("dbconn", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(estado.acceso)).CreateCommand();
+        cmd.CommandText = "update Ajustes set version = 1";
+        cmd.ExecuteNonQuery();
+        Application.Quit();
+        Host.Frame(0.1f);
+        Host.Reset();
+
+        estado = Scene.State(-1);
+        Assert.Equal(0, estado.acceso.readLenguage());
+        Assert.Empty(estado.acceso.listarUsuarios());
+        Assert.Equal(1, Scene.Patient("Eva").getId());
     }
 }
