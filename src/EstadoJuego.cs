@@ -193,7 +193,7 @@ public class EstadoJuego : MonoBehaviour
             }
             else
             {
-                callback(true);
+                callback(false);
             }
         }
         else

@@ -58,11 +58,29 @@ public class DeviceTests
     }
 
     [Fact]
-    public void ConnectBBDDCallbackGetsFalseAndWarnsWhenNoServerListens()
+    public void ConnectBBDDCallbackGetsFalseAndWarnsWhenNoServerListensOrItRefuses()
     {
         Scene.New();
-        Assert.False(Sync(FreeAddress(), out string log));
+        string address = FreeAddress();
+        Assert.False(Sync(address, out string log));
         Assert.Contains("Warning: ", log);
+
+        // A server that answers with anything but the success codes.
+        Scene.New();
+        HttpListener server = new HttpListener();
+        server.Prefixes.Add(address);
+        server.Start();
+        server.BeginGetContext(request =>
+        {
+            HttpListenerResponse answer = server.EndGetContext(request).Response;
+            answer.OutputStream.Write(new byte[] { (byte)'0' }, 0, 1);
+            answer.Close();
+        }, null);
+        try
+        {
+            Assert.False(Sync(address, out log));
+        }
+        finally { server.Stop(); }
     }
 
     // The living osk.exe processes (the stand-in execs sleep) that this process started.
