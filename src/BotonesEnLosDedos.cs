@@ -276,8 +276,14 @@ public class BotonesEnLosDedos : MonoBehaviour
         if (calibracion)
         {
             // Choosing a finger that is already paired undoes its pairing so it can be
-            // recalibrated. Its Dedo entry is removed and its tap button freed.
+            // recalibrated. Its Dedo entry is removed and its tap button freed. Hits left half-way
+            // for the finger chosen before don't count for this one.
             dedoActual = b;
+            for (int i = 0; i < botonesToques.Length; i++)
+            {
+                numToques[i] = 0;
+                botonesToques[i].GetComponent<ToquesCalibracion>().LimpiarToquesAMedias();
+            }
             if (botonesDedosActv[dedoActual] == 1)
             {
                 botonesDedosActv[dedoActual] = 0;
@@ -394,12 +400,14 @@ public class BotonesEnLosDedos : MonoBehaviour
     //Repetir
     public void Repetir()
     {
-        // Restarts the countdown for the same dedoActual without the hide and show steps of
-        // dedosIdentificar.
+        // Restarts the countdown for the same dedoActual: the result, its next button and its
+        // instructions are hidden and the countdown shown.
         contadorToques = 0;
         cuentaAtrasComenzarTest = true;
-        botonSiguiente.gameObject.SetActive(false);
-        instrucciones4.gameObject.SetActive(false);
+        botonSiguiente2.gameObject.SetActive(false);
+        instrucciones3.gameObject.SetActive(false);
+        panelResultados.gameObject.SetActive(false);
+        cuentaAtras.SetActive(true);
     }
 
     //SetIdioma

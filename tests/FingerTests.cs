@@ -122,6 +122,8 @@ public class FingerTests
         Scene.Frames(105);
         Scene.Click(repetir);
         Assert.False(b.instrucciones3.gameObject.activeSelf);
+        Assert.False(b.panelResultados.activeSelf || b.botonSiguiente2.activeSelf);
+        Assert.True(b.cuentaAtras.activeSelf);
         Scene.Frames(36);
         Click(toques[0], 2);
         Scene.Frames(105);
