@@ -15,15 +15,15 @@ public class Grafo : MonoBehaviour
 
     void Start()
     {
-        maxPoints = new float[4];
+        maxPoints = new float[] { float.MaxValue, float.MinValue, float.MaxValue, float.MinValue };
         matrizX = GameObject.Find("Main Camera").GetComponent<Grafomotricidad>().matrizX;
         matrizY = GameObject.Find("Main Camera").GetComponent<Grafomotricidad>().matrizY;
         int tamX = GameObject.Find("Main Camera").GetComponent<Grafomotricidad>().tamX;
         int tamY = GameObject.Find("Main Camera").GetComponent<Grafomotricidad>().tamY;
 
    
-        // Bounds start at zero rather than at the first point, so the box always contains the
-        // canvas centre.
+        // Bounds start beyond every cell, so the first zero cell sets them and the box holds only
+        // the cells.
         for (int i = 0; i < tamX; i++)
         {
             for (int j = 0; j < tamY; j++)

@@ -3,6 +3,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using System.IO;
 using System;
+using System.Globalization;
 
 public class Grafomotricidad : MonoBehaviour {
     public Button siguiente, retry, home;
@@ -78,9 +79,8 @@ public class Grafomotricidad : MonoBehaviour {
             ristraY = ristraX[i].Trim().Split(","[0]); // Separamos en cada coma
             for (int j = 0; j < ristraY.Length; j++)
             {
-                // float.Parse uses the current culture, so the data must use the decimal separator
-                // of the device locale.
-                float value = (float)float.Parse(ristraY[j]);
+                // The files use a point as decimal separator, whatever the device locale.
+                float value = (float)float.Parse(ristraY[j], CultureInfo.InvariantCulture);
                 this.matrizX[i, j] = value;
 
             }
@@ -104,7 +104,7 @@ public class Grafomotricidad : MonoBehaviour {
             ristraY = ristraX[i].Trim().Split(","[0]); // Separamos en cada coma
             for (int j = 0; j < ristraY.Length; j++)
             {
-                float value = (float)float.Parse(ristraY[j]);
+                float value = (float)float.Parse(ristraY[j], CultureInfo.InvariantCulture);
                 this.matrizY[i, j] = value;
             }
         }
@@ -154,8 +154,8 @@ public class Grafomotricidad : MonoBehaviour {
                     GameObject.Find("Datos").GetComponent<DatosQueGuardar>().repetitions[escena]++;
 
                     // The screenshot file name matches the pathGrafo stored above, so results can
-                    // find it later.
-                    ScreenCapture.CaptureScreenshot(Path.Combine( Application.persistentDataPath, name));
+                    // find it later; on mobile the engine puts a bare name under persistentDataPath.
+                    ScreenCapture.CaptureScreenshot(Application.isMobilePlatform ? name : Path.Combine( Application.persistentDataPath, name));
                     // boolLoading was set above, so Update does nothing further while the scene
                     // change waits 2 seconds.
                     Invoke("CambioEscena", 2f);
@@ -167,6 +167,7 @@ public class Grafomotricidad : MonoBehaviour {
                 }
                 if (Comprobar(2) && PausaActiva)
                 {
+                    boolLoading = true;
                     GameObject.Find("Music").GetComponent<AudioSource>().Play();
                     Invoke("ReEntrar", .3f);
                     presionado = true;
@@ -288,10 +289,10 @@ public class Grafomotricidad : MonoBehaviour {
             for (int i = 0; i < recta.Count; i++)
             {
                 // Each stroke point is scaled from screen pixels to matrix cells by
-                // tamX/Screen.width and tamY/Screen.height, so a point at the right or top edge
-                // can round to tamX or tamY and fall outside the matrix.
-                int x = Mathf.RoundToInt(recta[i].x * offSetX);
-                int y = Mathf.RoundToInt(recta[i].y * offSetY);
+                // tamX/Screen.width and tamY/Screen.height; a point at the right or top edge rounds
+                // to tamX or tamY, so it is kept in the last cell.
+                int x = Mathf.Min(Mathf.RoundToInt(recta[i].x * offSetX), tamX - 1);
+                int y = Mathf.Min(Mathf.RoundToInt(recta[i].y * offSetY), tamY - 1);
                 // matrizNoRetorno marks cells already scored, so retracing the same cell adds no
                 // error a second time; it is reset just above so each run starts clean.
                 if (matrizNoRetorno[x, y] == 0)

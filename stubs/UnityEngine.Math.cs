@@ -205,6 +205,11 @@ namespace UnityEngine
         {
             return (int)Math.Round(f);
         }
+
+        public static int Min(int a, int b)
+        {
+            return Math.Min(a, b);
+        }
     }
 
     public static class Random

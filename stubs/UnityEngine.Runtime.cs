@@ -177,6 +177,12 @@ namespace UnityEngine
             }
         }
 
+        // The host is no phone or tablet.
+        public static bool isMobilePlatform
+        {
+            get { return false; }
+        }
+
         // There is no browser: the address is printed.
         public static void OpenURL(string url)
         {

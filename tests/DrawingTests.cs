@@ -150,7 +150,7 @@ public class DrawingTests
 
         // The spiral finished: after 2 s its results.
         Host.Run(1.1f, 0.1f);
-        Draw(new float[] { 80, 60, 90, 60, 80, 70 });
+        Draw(new float[] { 80, 60, 90, 60, 80, 70 }, new float[] { 150, 110, 159.95f, 119.95f });   // to the top right corner
         Press();
         Host.Run(2f, 0.1f);
         Assert.Equal("S5ResultadosEntreEjercicios", SceneManager.GetActiveScene().name);
