@@ -68,8 +68,9 @@ public class ScreenSizeEdit : MonoBehaviour
     public void GetDpi(Text f)
     {
         // The button label carries a trailing inch mark added in SetButtons, so it is stripped
-        // before parsing; a label that is not a number throws.
-        float newDpi = float.Parse(f.text.Replace("\"", ""));
+        // before parsing; the file's sizes use a point as decimal separator, whatever the device
+        // locale, and a label that is not a number throws.
+        float newDpi = float.Parse(f.text.Replace("\"", ""), System.Globalization.CultureInfo.InvariantCulture);
 
         float D = newDpi;
         // Uses the last entry of Screen.resolutions as the native size, which assumes that list

@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using System.IO;
 using System.Linq;
 using UnityEngine;
@@ -34,6 +35,7 @@ public class ScreenSizeTests
     public void OneButtonPerSizeAndPickingOneStoresItsDpi()
     {
         Scene.New();
+        CultureInfo.CurrentCulture = new CultureInfo("es-ES");   // a device whose decimal separator is a comma
         ScreenSizeEdit edit = Sizes();
         Scene.Frames(1);
         Assert.True(edit.BottonSetting.transform.parent.gameObject.activeSelf);
