@@ -102,7 +102,6 @@ public class TestPurdue : MonoBehaviour
             if(contadorToqueBotones < 32)
             {
                 tiempo += Time.deltaTime;
-                taps.Add(tiempo);
                 
 
                 GameObject.Find("Datos").GetComponent<DatosQueGuardar>().contadorBotonesTiempoMaximo = contadorToqueBotones;
@@ -112,7 +111,12 @@ public class TestPurdue : MonoBehaviour
                 toquesFueraDeLosPuntos = contadosTodosToques - contadorToqueBotones;
 
                 GameObject.Find("Datos").GetComponent<DatosQueGuardar>().toquesFueraDelospuntos = toquesFueraDeLosPuntos;
-                GameObject.Find("Datos").GetComponent<DatosQueGuardar>().tiempoToquesPurdue.Add(tiempo);
+                // One time for each target hit since the last frame.
+                while (taps.Count < contadorToqueBotones)
+                {
+                    taps.Add(tiempo);
+                    GameObject.Find("Datos").GetComponent<DatosQueGuardar>().tiempoToquesPurdue.Add(tiempo);
+                }
 
 
                 // Ends the test after 20 seconds even when not all 32 targets were hit.

@@ -50,6 +50,7 @@ public class CoordinationTests
         Assert.Equal(32, datos.contadorBotonesTiempoMaximo);
         Assert.Equal(3, datos.toquesFueraDelospuntos);
         Assert.Equal(6.9f, datos.tiempoTodosPulsados, 3);
+        Assert.Equal(32, datos.tiempoToquesPurdue.Count);
         Assert.True(purdue.panelResultados.activeSelf);
         Assert.False(purdue.botones[5].interactable);
         Assert.Equal(1, datos.repetitions[0]);
