@@ -65,9 +65,8 @@ public class sResultadosEntreEjercicios : MonoBehaviour
         else
         {
             ToggleButtons(true);
+            CheckNextButton(idEjercicio);
         }
-
-        CheckNextButton(idEjercicio);
     }
 
     //Revisa si el ejercicio actual se ha hecho alguna vez. En caso afirmativo activa el boton de siguiente. En caso contrario lo desactiva.

@@ -212,6 +212,7 @@ public class SessionTests
         Scene.Click(r.sceneButtons[1]);
         Scene.Frames(2);
         tap(50);
+        Assert.All(r.sceneButtons, b => Assert.False(b.interactable));
         Scene.Click(accept);
         Assert.Equal(new[] { "45", "2" }, Last(r.VariablesPanel).Take(2));
         Assert.Equal(new[] { "Try 1", "Try 2" }, r.chartData.categories);
