@@ -42,6 +42,7 @@ public class OpenMobileKeyboard : MonoBehaviour
         if(_keyboard!=null)
         {
             _keyboard.Kill();
+            _keyboard.Dispose();
             _keyboard = null;
         }
     }

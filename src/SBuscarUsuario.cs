@@ -84,11 +84,12 @@ public class SBuscarUsuario : MonoBehaviour {
     public void BuscarPorNombre(string busqueda)
     {
 
-        // An empty or single-space search clears the field, then still runs the filter, so an
-        // empty string lists every user.
+        // An empty or single-space search clears the field and the filter, so it lists every
+        // user.
         if (busqueda.Equals("") || busqueda.Equals(" "))
         {
             campoNombreTexto.text = "";
+            busqueda = "";
         }
 
         ArrayList resultados = new ArrayList();
