@@ -2,7 +2,6 @@ using System;
 using System.Data;
 using System.Globalization;
 using System.IO;
-using System.Reflection;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;
@@ -71,7 +70,7 @@ public class LoginTests
         Scene.New();
         EstadoJuego estado = Scene.State(1);
         Scene.Patient("Ana");
-        IDbCommand cmd = ((IDbConnection)typeof(AccessBBDD).GetField("dbconn", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(estado.acceso)).CreateCommand();
+        IDbCommand cmd = Scene.Field<IDbConnection>("dbconn").CreateCommand();
         cmd.CommandText = "update Ajustes set version = 1";
         cmd.ExecuteNonQuery();
         Application.Quit();

@@ -133,6 +133,12 @@ public static class Scene
         return output.ToString();
     }
 
+    /// <summary>The current AccessBBDD's own connection and last command.</summary>
+    public static T Field<T>(string name)
+    {
+        return (T)typeof(AccessBBDD).GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(EstadoJuego.estadoJuego.acceso);
+    }
+
     public static DatosQueGuardar Datos()
     {
         return GameObject.Find("Datos").GetComponent<DatosQueGuardar>();

@@ -2,7 +2,6 @@ using System;
 using System.Data;
 using System.IO;
 using System.Linq;
-using System.Reflection;
 using ChartUtil;
 using TMPro;
 using UnityEngine;
@@ -35,9 +34,6 @@ public class SessionTests
         ControlEjercicios.controlEjercicios.ActualizarEjercicios();
         return s;
     }
-
-    // AccessBBDD's own connection and last command.
-    static T Field<T>(string name) => (T)typeof(AccessBBDD).GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(E.acceso);
 
     static string[] Texts(GameObject panel) => panel.GetComponentsInChildren<TMP_Text>().Select(t => t.text).ToArray();
 
@@ -108,7 +104,7 @@ public class SessionTests
         Scene.Frames(1);
 
         int s = ana.getSesion();
-        IDbCommand cmd = Field<IDbConnection>("dbconn").CreateCommand();
+        IDbCommand cmd = Scene.Field<IDbConnection>("dbconn").CreateCommand();
         cmd.CommandText = "select listaDeJuegos, brazo, finalizado, idUser from Sesion where idSesion=" + s;
         using (IDataReader r = cmd.ExecuteReader())
         {
