@@ -107,7 +107,7 @@ public class BotonesEnLosDedos : MonoBehaviour
                     // Touch positions start at the bottom-left. Subtracting half the canvas size
                     // moves them relative to the centre, e.g. fx 1000 on a 1920-wide canvas gives
                     // x 40.
-                    botonesToques[i].transform.localPosition = new Vector3(fx - (float)(canvasTr.rect.width / 2), fy - (float)(canvasTr.rect.height / 2), 0f);
+                    botonesToques[i].transform.localPosition = new Vector3(fx - canvasTr.rect.width / 2, fy - canvasTr.rect.height / 2, 0f);
                 }
 
                 contadorText.text = tiempoAntesTest.ToString("f0");

@@ -81,11 +81,11 @@ public class DatosQueGuardar : MonoBehaviour
     /// </summary>
     public static float Truncate2(float f) //Función para redondear a dos decimales
     {
-        return (float)Mathf.Round(f * 100f) / 100f;
+        return Mathf.Round(f * 100f) / 100f;
     }
     public static float Truncate1(float f) //Función para redondear a un decimal 
     {
-        return (float) Mathf.Round(f * 10f) / 10f;
+        return Mathf.Round(f * 10f) / 10f;
     }
 
     /// <summary>

@@ -54,8 +54,8 @@ public class Grafomotricidad : MonoBehaviour {
 
         // The matrices array holds two files per exercise, X then Y, so exercise n uses entries 2n
         // and 2n+1.
-        matrizElegX = matrices[(EstadoJuego.estadoJuego.escena * 2)];
-       matrizElegY= matrices[(EstadoJuego.estadoJuego.escena * 2)+1];
+        matrizElegX = matrices[EstadoJuego.estadoJuego.escena * 2];
+       matrizElegY= matrices[EstadoJuego.estadoJuego.escena * 2 + 1];
         #region MATRIZ X
         string[] ristraX = matrizElegX.text.Trim().Split("\n"[0]);
         tamX = ristraX.Length;
@@ -64,13 +64,11 @@ public class Grafomotricidad : MonoBehaviour {
         string[] ristraY = ristraX[0].Trim().Split(","[0]);
         tamY = ristraY.Length;
 
-        int xWidth = Screen.width;
-        int xHeight = Screen.height;
         // offSetX maps screen width onto the number of rows (the first matrix index) and offSetY
         // maps screen height onto the number of columns, matching how PostProcesado indexes [x,
         // y].
-        offSetX = ((float)tamX / (float)xWidth);
-        offSetY = ((float)tamY / (float)xHeight);
+        offSetX = (float)tamX / Screen.width;
+        offSetY = (float)tamY / Screen.height;
 
         this.matrizX = new float[tamX, tamY];
         this.matrizNoRetorno = new float[tamX, tamY];
@@ -80,8 +78,7 @@ public class Grafomotricidad : MonoBehaviour {
             for (int j = 0; j < ristraY.Length; j++)
             {
                 // The files use a point as decimal separator, whatever the device locale.
-                float value = (float)float.Parse(ristraY[j], CultureInfo.InvariantCulture);
-                this.matrizX[i, j] = value;
+                this.matrizX[i, j] = float.Parse(ristraY[j], CultureInfo.InvariantCulture);
 
             }
         }
@@ -104,8 +101,7 @@ public class Grafomotricidad : MonoBehaviour {
             ristraY = ristraX[i].Trim().Split(","[0]); // Separamos en cada coma
             for (int j = 0; j < ristraY.Length; j++)
             {
-                float value = (float)float.Parse(ristraY[j], CultureInfo.InvariantCulture);
-                this.matrizY[i, j] = value;
+                this.matrizY[i, j] = float.Parse(ristraY[j], CultureInfo.InvariantCulture);
             }
         }
 
@@ -310,7 +306,7 @@ public class Grafomotricidad : MonoBehaviour {
                     // If no "dpi" preference was ever stored, GetDPI returns 0, dpcm is 0, and
                     // every error becomes infinity or NaN.
                     errorEnCM = errorEnPixeles / dpcm;
-                    sumaError += (float)errorEnCM;
+                    sumaError += errorEnCM;
                     matrizNoRetorno[x, y] = 1;
                     contadorVueltas++;
                 }

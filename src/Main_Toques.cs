@@ -47,7 +47,7 @@ public class Main_Toques : MonoBehaviour
     void Update()
     {
         //Contador temporal antes de empezar el ejercicio
-        (contadorText).gameObject.SetActive(true);
+        contadorText.gameObject.SetActive(true);
         tiempo -= Time.deltaTime;
         if (tiempo >= 1)
         {
@@ -64,7 +64,7 @@ public class Main_Toques : MonoBehaviour
             // Time since the previous tap; reset on every tap, so each stored value is an
             // inter-tap interval and the first one is the reaction time.
             tiempoHastaPrimerToque += Time.deltaTime;
-            (contadorText).gameObject.SetActive(false);
+            contadorText.gameObject.SetActive(false);
             tiempoTest -= Time.deltaTime;
             if (tiempoTest >= 0)
             {
@@ -119,7 +119,7 @@ public class Main_Toques : MonoBehaviour
                 botonHome.gameObject.SetActive(true);
                 instruccionesFinales.gameObject.SetActive(true);
                 instruccionesIniciales.gameObject.SetActive(false);
-                (puntuacion).gameObject.SetActive(true);
+                puntuacion.gameObject.SetActive(true);
                 botonesToques.SetActive(false);
                 puntuacion.text = "Nº de Toques: " + taps.Count.ToString("f0");
                 GameObject.Find("Datos").GetComponent<DatosQueGuardar>().numToques = taps.Count;

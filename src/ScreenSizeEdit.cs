@@ -70,9 +70,7 @@ public class ScreenSizeEdit : MonoBehaviour
         // The button label carries a trailing inch mark added in SetButtons, so it is stripped
         // before parsing; the file's sizes use a point as decimal separator, whatever the device
         // locale, and a label that is not a number throws.
-        float newDpi = float.Parse(f.text.Replace("\"", ""), System.Globalization.CultureInfo.InvariantCulture);
-
-        float D = newDpi;
+        float D = float.Parse(f.text.Replace("\"", ""), System.Globalization.CultureInfo.InvariantCulture);
         // Uses the last entry of Screen.resolutions as the native size, which assumes that list
         // ends with the largest mode and is not empty.
         float width = Screen.resolutions[Screen.resolutions.Length - 1].width;

@@ -209,9 +209,9 @@ using TMPro;
             return;
         }
         tDistanciaMax.text = sMax + "\n" + GameObject.Find("Datos").GetComponent<DatosQueGuardar>().maximos[dedoActual].ToString("F2") + " cm";
-        distanciaMaxima = GameObject.Find("Datos").GetComponent<DatosQueGuardar>().maximos[(dedoActual)];
+        distanciaMaxima = GameObject.Find("Datos").GetComponent<DatosQueGuardar>().maximos[dedoActual];
         tDistanciaMin.text = sMin + "\n" + GameObject.Find("Datos").GetComponent<DatosQueGuardar>().minimos[dedoActual].ToString("F2") + " cm";
-        distanciaMinima = GameObject.Find("Datos").GetComponent<DatosQueGuardar>().minimos[(dedoActual)];
+        distanciaMinima = GameObject.Find("Datos").GetComponent<DatosQueGuardar>().minimos[dedoActual];
         falsosPositivosPinza = GameObject.Find("Datos").GetComponent<DatosQueGuardar>().falsosPositivosPinza[dedoActual];
         // Saved values are restored, but firstTime stays true so the first new two-finger contact
         // clears them again.
