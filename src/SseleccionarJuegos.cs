@@ -184,7 +184,7 @@ public class SseleccionarJuegos : MonoBehaviour {
         {
         butSiguiente.interactable = true;
         Toggle[] toggles = pFondoGris.GetComponentsInChildren<Toggle>();
-            for (int i = 0; i < 6; i++)
+            for (int i = 0; i < cantidadDeJuegos; i++)
             {
                 cbActivados[i] = true;
                 toggles[i].isOn = true;
@@ -194,7 +194,7 @@ public class SseleccionarJuegos : MonoBehaviour {
         {
             butSiguiente.interactable = false;
             Toggle[] toggles = pFondoGris.GetComponentsInChildren<Toggle>();
-            for (int i = 0; i < 6; i++)
+            for (int i = 0; i < cantidadDeJuegos; i++)
             {
                 cbActivados[i] = false;
                 toggles[i].isOn = false;
@@ -222,7 +222,7 @@ public class SseleccionarJuegos : MonoBehaviour {
         // One entry after the tTextos titles is skipped; then each exercise takes three entries:
         // name, description, goal.
         i++;
-        for (int j = 0; j < 6; j++)
+        for (int j = 0; j < cantidadDeJuegos; j++)
         {
             GameObject.Find("Juego" + j.ToString()).GetComponentInChildren<Text>().text = aux[i];
             i++;
