@@ -240,20 +240,20 @@ public class CalculoArea : MonoBehaviour
     }
 
     // Nearest neighborg algoirhm
-    private int Cercano(GameObject origen, ArrayList enemies)
+    private int Cercano(GameObject origen, ArrayList dedos)
     {
         // Returns the index of the closest object by squared distance. Ties keep the earlier
         // index, and an empty list returns 0.
         int num = 0;
         float closestDistanceSqr = Mathf.Infinity;
         Vector3 currentPosition = origen.transform.position;
-        for (int i = 0; i < enemies.Count; i++)
+        for (int i = 0; i < dedos.Count; i++)
         {
-            Vector3 directionToEnemy = ((GameObject)enemies[i]).transform.position - currentPosition;
-            float dSqrToEnemy = directionToEnemy.sqrMagnitude;
-            if (dSqrToEnemy < closestDistanceSqr)
+            Vector3 direccion = ((GameObject)dedos[i]).transform.position - currentPosition;
+            float distanciaSqr = direccion.sqrMagnitude;
+            if (distanciaSqr < closestDistanceSqr)
             {
-                closestDistanceSqr = dSqrToEnemy;
+                closestDistanceSqr = distanciaSqr;
                 num = i;
             }
         }

@@ -109,7 +109,7 @@ public class SBuscarUsuario : MonoBehaviour {
     void Repaint(ArrayList lista)
     {
 
-        lista.Sort(new RegionComparer());
+        lista.Sort(new UsuariosComparer());
         // The "Relist" notice is posted before new buttons are created, presumably so existing
         // buttons can clear themselves.
         NotificationCenter.DefaultCenter().PostNotification(this, "Relist");
@@ -148,7 +148,7 @@ public class SBuscarUsuario : MonoBehaviour {
 
 }
 
-public class RegionComparer : IComparer
+public class UsuariosComparer : IComparer
 {
     //Sort by name
     public int Compare(System.Object x, System.Object y)
