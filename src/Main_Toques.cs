@@ -22,7 +22,7 @@ public class Main_Toques : MonoBehaviour
     /// The extra 0.12 s lets "3" show for a moment before the rounded countdown drops.
     /// </summary>
     private float tiempo = 3.12f;
-    float tiempoHastaPrimerToque;
+    float tiempoDesdeUltimoToque;
     /// <summary>
     /// Test window in seconds, started only after the countdown goes below zero.
     /// </summary>
@@ -63,7 +63,7 @@ public class Main_Toques : MonoBehaviour
         {
             // Time since the previous tap; reset on every tap, so each stored value is an
             // inter-tap interval and the first one is the reaction time.
-            tiempoHastaPrimerToque += Time.deltaTime;
+            tiempoDesdeUltimoToque += Time.deltaTime;
             contadorText.gameObject.SetActive(false);
             tiempoTest -= Time.deltaTime;
             if (tiempoTest >= 0)
@@ -83,11 +83,11 @@ public class Main_Toques : MonoBehaviour
                         // Only the first tap of the test is written as the reaction time.
                         if (taps.Count == 0)
                         {
-                            GameObject.Find("Datos").GetComponent<DatosQueGuardar>().tiempoReaccion = tiempoHastaPrimerToque;
-                            primerToque.text = "tiempoHastaPrimerToque   " + tiempoHastaPrimerToque.ToString("f0");
+                            GameObject.Find("Datos").GetComponent<DatosQueGuardar>().tiempoReaccion = tiempoDesdeUltimoToque;
+                            primerToque.text = "tiempoHastaPrimerToque   " + tiempoDesdeUltimoToque.ToString("f0");
                         }
-                        taps.Add(tiempoHastaPrimerToque);
-                        tiempoHastaPrimerToque = 0;
+                        taps.Add(tiempoDesdeUltimoToque);
+                        tiempoDesdeUltimoToque = 0;
                         if (numero == 1)
                         {
                             Touch tap = (Touch)toques[0];

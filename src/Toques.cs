@@ -33,7 +33,7 @@ public class Toques : MonoBehaviour
 
     private string sToques;
     
-    private float tiempoHastaPrimerToque = 0;
+    private float tiempoDesdeUltimoToque = 0;
 
     public GameObject botonesToques;
     public RectTransform canvasTr; //es la referencia al canvas padre de los botones
@@ -70,9 +70,8 @@ public class Toques : MonoBehaviour
         if (tiempo <= 0)
         {
             cuentaAtras.SetActive(false);
-            // Despite its name this is the time since the previous tap; it resets on each tap, and
-            // taps store these intervals.
-            tiempoHastaPrimerToque += Time.deltaTime;
+            // Time since the previous tap; it resets on each tap, and taps store these intervals.
+            tiempoDesdeUltimoToque += Time.deltaTime;
             contadorText.gameObject.SetActive(false);
             tiempoTest -= Time.deltaTime;
 
@@ -93,12 +92,12 @@ public class Toques : MonoBehaviour
                     {
                         if (taps.Count == 0)
                         {
-                            GameObject.Find("Datos").GetComponent<DatosQueGuardar>().tiempoReaccion = tiempoHastaPrimerToque;
-                            primerToque.text = "tiempoHastaPrimerToque   " + tiempoHastaPrimerToque.ToString("f0");
+                            GameObject.Find("Datos").GetComponent<DatosQueGuardar>().tiempoReaccion = tiempoDesdeUltimoToque;
+                            primerToque.text = "tiempoHastaPrimerToque   " + tiempoDesdeUltimoToque.ToString("f0");
                         }
 
-                        taps.Add(tiempoHastaPrimerToque);
-                        tiempoHastaPrimerToque = 0;
+                        taps.Add(tiempoDesdeUltimoToque);
+                        tiempoDesdeUltimoToque = 0;
                         if (tapCount == 1)
                         {
                             Touch t1 = (Touch)inputs[0]; //Este es el primer toque que se ha recogido de la pantalla
