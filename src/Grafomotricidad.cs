@@ -391,9 +391,9 @@ public class Grafomotricidad : MonoBehaviour {
 
     Vector2 PosCanvas() {
         Touch touch = Input.GetTouch(0);
-        float x = (touch.position.x) * offSetX;
-        float y = (touch.position.y) *offSetY;
-        return (new Vector2(x, y));
+        float x = touch.position.x * offSetX;
+        float y = touch.position.y *offSetY;
+        return new Vector2(x, y);
     }
 
     private void QuitarLoading()
